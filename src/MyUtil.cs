@@ -235,7 +235,7 @@ public class MyUtil
         for (; val >= maxVal && i < units.Length-1; val /= range, i++) ;
 
         double correction = 0.4999999 * Math.Pow(10, -digits);
-        return (Math.Round(val - correction, digits) * sign) + units[i];
+        return (Math.Max(0, Math.Round(val - correction, digits)) * sign) + units[i];
     }
 
     // 将10转为exp的次方
@@ -355,7 +355,7 @@ public class MyUtil
         T result;
         using (var ms = new MemoryStream(data))
         {
-            result = (T)Serializer.Deserialize(Type.GetType(typeof(T).FullName), ms);
+            result = (T)Serializer.Deserialize(typeof(T), ms);
         }
         return result;
     }

@@ -52,9 +52,8 @@ public class UIDepth : MonoBehaviour
         }
         else
         {
-            // Covers every renderer below this object, including inactive ones are skipped since
-            // the default search excludes them.
-            var mrs = GetComponentsInChildren<Renderer>();
+            // Covers every renderer below this object, inactive ones included.
+            var mrs = GetComponentsInChildren<Renderer>(true);
             foreach (var mr in mrs)
             {
                 mr.sortingOrder = order;

@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// 共享的物体池 按路径存放预设的实例 以便重用
+/// </summary>
+public static class GameObjectSharePool
+{
+    static Dictionary<string, Stack<GameObject>> pool = new Dictionary<string, Stack<GameObject>>();
+
+    public static GameObject Get(string path)
+    {
+        Stack<GameObject> stack;
+        if (pool.TryGetValue(path, out stack) && stack.Count > 0)
+            return stack.Pop();
+        return Object.Instantiate(ResourceSharePool.Get(path)) as GameObject;
+    }
+
+    public static void Release(string path, GameObject go)
+    {
+        Stack<GameObject> stack;
+        if (!pool.TryGetValue(path, out stack))
+        {
+            stack = new Stack<GameObject>();
+            pool[path] = stack;
+        }
+        go.SetActive(false);
+        stack.Push(go);
+    }
+
+    /// <summary>
+    /// 销毁池中所有物体
+    /// </summary>
+    public static void Clear()
+    {
+        foreach (Stack<GameObject> stack in pool.Values)
+        {
+            foreach (GameObject go in stack)
+                Object.Destroy(go);
+        }
+        pool.Clear();
+    }
+}

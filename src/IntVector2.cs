@@ -1,0 +1,14 @@
+/// <summary>
+/// 整数二维坐标
+/// </summary>
+public struct IntVector2
+{
+    public int x;
+    public int y;
+
+    public IntVector2(int x, int y)
+    {
+        this.x = x;
+        this.y = y;
+    }
+}

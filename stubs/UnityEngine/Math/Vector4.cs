@@ -1,0 +1,12 @@
+// Stand-in for the Unity engine: Vector4 (four floats; the UV rect of a sprite).
+namespace UnityEngine
+{
+    public struct Vector4
+    {
+        public float x, y, z, w;
+
+        public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+
+        public static Vector4 zero { get { return new Vector4(0, 0, 0, 0); } }
+    }
+}
