@@ -30,6 +30,15 @@ public static class LuaManager
         EventTriggerTypeWrap.Register(L);
         AxisEventDataWrap.Register(L);
         SegmentWrap.Register(L);
+        ActorAnimationWrap.Register(L);
+        ActorWrap.Register(L);
+        AdaptSelfWithParentWrap.Register(L);
+        NodeManagerWrap.Register(L);
+        NodeMembersWrap.Register(L);
+        ScrollTableVerViewWrap.Register(L);
+        GameManagerWrap.Register(L);
+        MyWWWWrap.Register(L);
+        BasePanelWrap.Register(L);
     }
 
     /// <summary>

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using LuaInterface;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -10,7 +12,12 @@ public class PanelTests
 
     public class TestPanel : BasePanel
     {
+        public PanelData data;
         public override void OnOpen() { log.Add("OnOpen"); }
+        public override void OnActive() { log.Add("OnActive"); }
+        public override void OnEnter(PanelData d) { log.Add("OnEnter"); data = d; }
+        public override void OnSave(PanelData d) { log.Add("OnSave"); }
+        public override void OnRecover(PanelData d) { log.Add("OnRecover"); }
         public override Action OnExit() { log.Add("OnExit"); return () => log.Add("action"); }
         public override void OnInactive() { log.Add("OnInactive"); }
         public override void OnClose() { log.Add("OnClose"); }
@@ -118,5 +125,30 @@ public class PanelTests
     {
         Assert.Equal("TestPanel", BasePanel.GetName<TestPanel>());
         Assert.Equal("OtherPanel", Panel<OtherPanel>("Shop", go => { }).GetComponent<BasePanel>().panelName);
+    }
+
+    [Fact]
+    public void LuaDrivesAPanel()
+    {
+        string path = Path.Combine(Directory.CreateTempSubdirectory().FullName, "main.lua");
+        File.WriteAllText(path, @"Test = {}
+function Test.Drive(p, q)
+    p:OnOpen() p:OnActive()
+    local data = p:CreateData()
+    p:OnEnter(data) p:OnSave(data) p:OnRecover(data)
+    local action = p:OnExit()
+    p:OnInactive() p:OnClose()
+    return p.panelName, data, action, p == q, q.panelName
+end");
+        LuaManager.Start(path);
+        var panel = Panel<TestPanel>("Shop", go => { }).GetComponent<TestPanel>();
+        var other = Panel<OtherPanel>("Other", go => { }).GetComponent<TestPanel>();
+        var r = LuaManager.Call("Test", "Drive", new object[] { panel, other });
+        ((Action)r[2])();
+        Assert.Equal(new[] { "OnOpen", "OnActive", "OnEnter", "OnSave", "OnRecover", "OnExit", "OnInactive", "OnClose", "action" }, log);
+        Assert.Equal(new object[] { "TestPanel", panel.data, r[2], false, "OtherPanel" }, r);
+        Assert.IsType<PanelData>(r[1]);
+        var error = Assert.Throws<Exception>(() => LuaScriptMgr.DoString(LuaManager.L, "BasePanel.New()"));
+        Assert.Contains("BasePanel class does not have a constructor function", error.Message);
     }
 }

@@ -5,11 +5,14 @@ namespace LuaInterface
 {
     public static class LuaDLL
     {
-        // Raises a Lua error with the message as it is; does not return (the error unwinds to the protected call).
+        // Raises a Lua error: the calling script's position, then the message; does not return (the error unwinds to
+        // the protected call).
         public static int luaL_error(IntPtr L, string message)
         {
             KeraLua.Lua lua = KeraLua.Lua.FromIntPtr(L);
+            lua.Where(1);
             lua.PushString(message);
+            lua.Concat(2);
             return lua.Error();
         }
 
