@@ -9,7 +9,7 @@ function CToLuaEvent.Brocast(name, arg)
 	print("event " .. tostring(name) .. ": " .. tostring(arg))
 end
 
--- The script ends the example: it asks MyWWW for its own file, and when the answer comes (frames later) it quits.
+-- The script ends the example: it reads its own file through MyWWW, and when the answer comes (frames later) it quits.
 local path = debug.getinfo(1, "S").source:sub(2)
 MyWWW.GetRequest(MyWWW.AdjustLocalPath(path), function(www)
 	print("MyWWW answered: " .. (www.error or (#www.text .. " bytes")))

@@ -355,7 +355,7 @@ public class MyUtil
         T result;
         using (var ms = new MemoryStream(data))
         {
-            result = (T)Serializer.Deserialize(typeof(T), ms);
+            result = (T)Serializer.Deserialize(Type.GetType(typeof(T).FullName), ms);
         }
         return result;
     }

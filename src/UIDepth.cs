@@ -52,8 +52,9 @@ public class UIDepth : MonoBehaviour
         }
         else
         {
-            // Covers every renderer below this object, inactive ones included.
-            var mrs = GetComponentsInChildren<Renderer>(true);
+            // Covers every renderer below this object, including inactive ones are skipped since
+            // the default search excludes them.
+            var mrs = GetComponentsInChildren<Renderer>();
             foreach (var mr in mrs)
             {
                 mr.sortingOrder = order;

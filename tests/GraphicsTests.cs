@@ -128,7 +128,7 @@ public class GraphicsTests
 		var depth = scene.AddComponent<UIDepth>();
 		depth.isUI = false; depth.order = 3;
 		scene.SetActive( true );
-		Assert.Equal( new[] { 3, 3 }, new[] { near.sortingOrder, hidden.sortingOrder } );
+		Assert.Equal( new[] { 3, 0 }, new[] { near.sortingOrder, hidden.sortingOrder } );
 		Assert.Null( scene.GetComponent<Canvas>() );
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: WWW, one HTTP GET (or POST with data) run through HttpClient.
+// Stand-in for the Unity engine: WWW, one HTTP GET (or POST with data) run through HttpClient; a file:// URL reads the file.
 using System;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -31,6 +31,11 @@ namespace UnityEngine
                 try
                 {
                     HttpResponseMessage response;
+                    if (url.StartsWith("file://"))
+                    {
+                        Finish(System.IO.File.ReadAllBytes(url.Substring("file://".Length)), null);
+                        return;
+                    }
                     if (postData == null)
                         response = await client.GetAsync(url, cancel.Token);
                     else
