@@ -12,20 +12,14 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject.transform; } }
         public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
-        public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-        public bool CompareTag(string t) { return m_GameObject.tag == t; }
 
         public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
         public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) { return m_GameObject.GetComponentInChildren(type, includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return m_GameObject.GetComponentsInChildren(type, includeInactive); }
         public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName, object value = null) { m_GameObject.SendMessage(methodName, value); }
 
         internal virtual void DestroyNow()
         {
@@ -85,28 +79,19 @@ namespace UnityEngine
                 MethodInfo method = null;
                 for (var t = type; t != null && method == null && t != typeof(MonoBehaviour); t = t.BaseType)
                     foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (m.Name == name && m.GetParameters().Length <= 1 && !m.IsAbstract) { method = m; break; }
+                        if (m.Name == name && m.GetParameters().Length == 0 && !m.IsAbstract) { method = m; break; }
                 return s_Methods[(type, name)] = method;
             }
         }
 
-        internal bool HasMessage(string name) { return FindMessage(GetType(), name) != null; }
-
-        internal void CallMessage(string name, object value = null)
+        internal void CallMessage(string name)
         {
             var method = FindMessage(GetType(), name);
             if (method == null) return;
-            var args = method.GetParameters().Length == 0 ? null : new[] { value };
-            try { method.Invoke(this, args); }
+            try { method.Invoke(this, null); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
-        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, Time.time + time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, Time.time + time, repeatRate); }
-        public void CancelInvoke() { Engine.CancelInvokes(this); }
-        public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
+        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, Time.time + time); }
     }
 }

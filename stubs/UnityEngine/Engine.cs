@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        class Pending { public MonoBehaviour target; public string method; public float due, repeat; }
+        class Pending { public MonoBehaviour target; public string method; public float due; }
 
         static readonly List<GameObject> s_Objects = new List<GameObject>();
         static readonly List<Pending> s_Invokes = new List<Pending>();
@@ -18,17 +18,13 @@ namespace UnityEngine
 
         internal static void DestroyLater(Object obj, float due) { s_Destroys.Add(new KeyValuePair<Object, float>(obj, due)); }
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float due, float repeat)
+        internal static void AddInvoke(MonoBehaviour target, string method, float due)
         {
-            s_Invokes.Add(new Pending { target = target, method = method, due = due, repeat = repeat });
+            s_Invokes.Add(new Pending { target = target, method = method, due = due });
         }
-        internal static void CancelInvokes(MonoBehaviour target, string method = null)
+        internal static void CancelInvokes(MonoBehaviour target)
         {
-            s_Invokes.RemoveAll(p => p.target == (object)target && (method == null || p.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return s_Invokes.Exists(p => p.target == (object)target && p.method == method);
+            s_Invokes.RemoveAll(p => p.target == (object)target);
         }
 
         static List<MonoBehaviour> Behaviours()
@@ -60,7 +56,7 @@ namespace UnityEngine
             foreach (var p in s_Invokes.ToArray())
             {
                 if (p.due > Time.time + 1e-4f || !s_Invokes.Contains(p)) continue;
-                if (p.repeat > 0) p.due += p.repeat; else s_Invokes.Remove(p);
+                s_Invokes.Remove(p);
                 if (!p.target.m_Destroyed) p.target.CallMessage(p.method);
             }
             Call(list, "LateUpdate");

@@ -12,7 +12,6 @@ namespace UnityEngine
         internal bool m_InScene;
 
         public int layer { get; set; }
-        public string tag { get; set; } = "Untagged";
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
@@ -42,7 +41,6 @@ namespace UnityEngine
         {
             get { return m_Active && !m_Destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
-        public bool isStatic { get; set; }
 
         internal void MakeRectTransform()
         {
@@ -85,11 +83,6 @@ namespace UnityEngine
             return null;
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-        public Component GetComponent(string type)
-        {
-            foreach (var c in m_Components) if (!c.m_Destroyed && c.GetType().Name == type) return c;
-            return null;
-        }
         public Component[] GetComponents(Type type)
         {
             var list = new List<Component>();
@@ -98,12 +91,6 @@ namespace UnityEngine
         }
         public T[] GetComponents<T>() { return Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c); }
 
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
-        {
-            var all = GetComponentsInChildren(type, includeInactive);
-            return all.Length > 0 ? all[0] : null;
-        }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
         {
             var list = new List<Component>();
@@ -183,21 +170,6 @@ namespace UnityEngine
             m_Destroyed = true;
             foreach (var c in m_Components) c.m_Destroyed = true;
             Engine.Remove(this);
-        }
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            foreach (var c in m_Components.ToArray())
-                if (c is MonoBehaviour mb) mb.CallMessage(methodName, value);
-        }
-
-        public bool CompareTag(string t) { return tag == t; }
-
-        public static GameObject Find(string name)
-        {
-            foreach (var go in Engine.Objects())
-                if (go.activeInHierarchy && (go.name == name || go.transform.GetPath().EndsWith("/" + name.TrimStart('/')))) return go;
-            return null;
         }
     }
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
         string m_Name = "";
 
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
-        public int GetInstanceID() { return m_Id; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
         public override int GetHashCode() { return m_Id; }
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && !IsAlive(this); }
@@ -40,32 +39,18 @@ namespace UnityEngine
             else if (obj is Component c) c.DestroyNow();
             else obj.m_Destroyed = true;
         }
-        public static void DontDestroyOnLoad(Object target) { }
-
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent, false); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
-        public static Object Instantiate(Object original) { return Instantiate(original, null, false); }
-        public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
+        // Copies a GameObject with its children and components; references inside the copied hierarchy point at the copies.
+        public static Object Instantiate(Object original)
         {
-            var source = original is Component c ? c.gameObject : original as GameObject;
-            if (source == null)
-            {
-                var copy = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, copy, new Dictionary<Object, Object>());
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            var source = (GameObject)original;
             var map = new Dictionary<Object, Object>();
             var clone = CloneTree(source, map);
             foreach (var pair in map)
                 if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
             clone.name = source.name + "(Clone)";
-            if (parent != null) clone.transform.SetParent(parent, worldPositionStays);
             clone.Register();
             clone.NotifyActivated();
-            return original is Component ? map[original] : clone;
+            return clone;
         }
 
         static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
@@ -73,7 +58,6 @@ namespace UnityEngine
             var go = new GameObject(source.name, false);
             go.m_Active = source.m_Active;
             go.layer = source.layer;
-            go.tag = source.tag;
             if (source.transform is RectTransform) go.MakeRectTransform();
             go.transform.CopyLocal(source.transform);
             map[source] = go;
@@ -123,15 +107,5 @@ namespace UnityEngine
             }
             return value;
         }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (var go in Engine.Objects())
-                foreach (var c in go.m_Components)
-                    if (c is T t && go.activeInHierarchy) return t;
-            return null;
-        }
     }
-
-    public enum HideFlags { None = 0, HideAndDontSave = 61 }
 }
