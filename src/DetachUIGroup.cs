@@ -79,15 +79,15 @@ public class DetachUIGroup : MonoBehaviour
     {
 	    // Expects at least one entry; an empty detach list throws here.
 	    int lastIndex=node.detach[0].tran.GetSiblingIndex();
-	    for(int i=1;i<node.detach.Count;i++)
+	    for(int i=0;i<node.detach.Count;i++)
 	    {
 		    if(node.detach[i].detach!=null)
 		    {
 			    InsortChildrend(node.detach[i].detach);
 			    
 		    }
-		    // Places entries after the first in consecutive sibling slots, recursing into
-		    // sub-nodes before each is placed.
+		    // Places every entry (the first stays put) in consecutive sibling slots, recursing
+		    // into sub-nodes before each is placed.
 		    node.detach[i].tran.SetSiblingIndex(lastIndex+i);
 	    }
     }

@@ -144,6 +144,10 @@ public static class EventManager
                     callback(t);
             }
         }
+        else
+        {
+            Global.LogWarning("Broadcast has not evt key:" + evtType);
+        }
     }
 
     public static void Broadcast<T, U>(string evtType, T t, U u)

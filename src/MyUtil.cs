@@ -241,7 +241,7 @@ public class MyUtil
     // 将10转为exp的次方
     public static string FormatNumberForExp(long size, int exp, int digits = 0)
     {
-        return FormatNumberHelp(size, 1000, (int)Math.Pow(10, exp-1)-1, digits);
+        return FormatNumberHelp(size, 1000, (int)Math.Pow(10, exp-1), digits);
     }
 
     public static string FormatNumber(long size, int digits = 0)

@@ -52,6 +52,11 @@ public class DetachUITests
 		Assert.True( DetachNode.Dilatation( self, node, DetachUIGroup.CreatNewNodeTransform ) );
 		Assert.False( DetachNode.Dilatation( self, node, DetachUIGroup.CreatNewNodeTransform ) );
 		Assert.Equal( "collar", Names( girl.Find( "copy/front" ) ).Split( ',' )[1] );
+		// The group's first entry (back) grows a sub-node out of order: it is sorted too.
+		P( girl, "hat/back/b" ); P( girl, "cap/back/a" ); P( girl, "cap/back/b" );
+		girl.Find( "hat" ).gameObject.AddComponent<DetachUI>(); girl.Find( "cap" ).gameObject.AddComponent<DetachUI>();
+		Engine.RunFrame();
+		Assert.Equal( "a,b", Names( girl.Find( "back" ) ) );
 	}
 
 	[Fact]

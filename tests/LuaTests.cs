@@ -120,8 +120,9 @@ public class LuaTests
         TextWriter stderr = Console.Error;
         StringWriter warnings = new StringWriter();
         Console.SetError(warnings);
-        try { EventManager.Broadcast("e0"); } finally { Console.SetError(stderr); }
+        try { EventManager.Broadcast("e0"); EventManager.Broadcast("none", 1); } finally { Console.SetError(stderr); }
         Assert.Contains("Broadcast has not evt key:e0", warnings.ToString());
+        Assert.Contains("Broadcast has not evt key:none", warnings.ToString());
         Assert.Equal("012b3cTrue", got);
 
         LuaManager.Start(Script("got = {} CToLuaEvent = {} function CToLuaEvent.Brocast(name, arg) got[#got + 1] = name .. '=' .. tostring(arg) end"));
