@@ -42,7 +42,7 @@ public class NodeTests
     }
 
     [Fact]
-    public void AdaptSelfWithParent_()
+    public void AdaptSelfWithParentMovesTheRectInsideItsParent()
     {
         var parent = Rect(null, 0, 0, 100, 100);
         var outside = Rect(parent, 50, 55, 20, 20);
@@ -66,7 +66,7 @@ public class NodeTests
     }
 
     [Fact]
-    public void NodeManager_()
+    public void NodeManagerSetsAndDetachesTheParent()
     {
         new GameObject("a").transform.SetParent(home);
         Image g = Img("g", home), other = Img("other", null);
@@ -86,7 +86,7 @@ public class NodeTests
     }
 
     [Fact]
-    public void NodeMembers_()
+    public void NodeMembersMoveAllTheirMembers()
     {
         Image g1 = Img("g1", home), g2 = Img("g2", home);
         g2.transform.localPosition = new Vector3(5, 0, 0);
@@ -107,7 +107,7 @@ public class NodeTests
     }
 
     [Fact]
-    public void ScrollTableVerView_()
+    public void ScrollTableVerViewStacksTheRenderedRows()
     {
         var camera = new GameObject("c").AddComponent<Camera>();
         foreach (var (dir, expected) in new[] { (1, new float[] { 0, 30, 80 }), (0, new float[] { 0, -30, -80 }) })
