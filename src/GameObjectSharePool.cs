@@ -10,13 +10,27 @@ public static class GameObjectSharePool
 
     public static GameObject Get(string path)
     {
-        Stack<GameObject> stack;
-        if (pool.TryGetValue(path, out stack) && stack.Count > 0)
-            return stack.Pop();
-        return Object.Instantiate(ResourceSharePool.Get(path)) as GameObject;
+        return Pop(pool, path) ?? Object.Instantiate(ResourceSharePool.Get(path)) as GameObject;
     }
 
     public static void Release(string path, GameObject go)
+    {
+        Push(pool, path, go);
+    }
+
+    /// <summary>
+    /// 取出一个按路径存放的物体, 没有时为空 (SceneObjectPool 也用它)
+    /// </summary>
+    internal static GameObject Pop(Dictionary<string, Stack<GameObject>> pool, string path)
+    {
+        Stack<GameObject> stack;
+        return pool.TryGetValue(path, out stack) && stack.Count > 0 ? stack.Pop() : null;
+    }
+
+    /// <summary>
+    /// 隐藏物体并按路径存放 (SceneObjectPool 也用它)
+    /// </summary>
+    internal static void Push(Dictionary<string, Stack<GameObject>> pool, string path, GameObject go)
     {
         Stack<GameObject> stack;
         if (!pool.TryGetValue(path, out stack))

@@ -20,8 +20,7 @@ public static class SceneObjectPool
     /// </summary>
     public static GameObject Get(string path, Vector3 viewPos)
     {
-        Stack<GameObject> stack;
-        GameObject go = pool.TryGetValue(path, out stack) && stack.Count > 0 ? stack.Pop() : GameObjectSharePool.Get(path);
+        GameObject go = GameObjectSharePool.Pop(pool, path) ?? GameObjectSharePool.Get(path);
         go.transform.SetParent(root, false);
         go.transform.localPosition = viewPos;
         go.SetActive(true);
@@ -30,14 +29,7 @@ public static class SceneObjectPool
 
     public static void Release(string path, GameObject go)
     {
-        Stack<GameObject> stack;
-        if (!pool.TryGetValue(path, out stack))
-        {
-            stack = new Stack<GameObject>();
-            pool[path] = stack;
-        }
-        go.SetActive(false);
-        stack.Push(go);
+        GameObjectSharePool.Push(pool, path, go);
     }
 
     /// <summary>
