@@ -19,9 +19,9 @@ public class NodeMembers : MonoBehaviour
 
     public void DetachParent(bool worldPositionStays = true)
     {
-        foreach (MaskableGraphic member in members)
+        for (int i = members.Length - 1; i >= 0; i--)
         {
-            NodeManager.DetachParent(member, worldPositionStays);
+            NodeManager.DetachParent(members[i], worldPositionStays);
         }
     }
 

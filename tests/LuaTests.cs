@@ -41,7 +41,7 @@ public class LuaTests
         Assert.Contains("Segment: Segment((0.0, 0.0), (3.0, 4.0))", output);
         Assert.Contains("MyWWW answered: ", output);
         Assert.Matches("frames run: [1-9][0-9]*, quit by the script", output);
-        Assert.Contains("frames run: 3", Example("run --no-build --project example -- example/main.lua 3"));
+        Assert.Contains("frames run: 3", Example("run --no-build --project example -- " + Script("") + " 3"));
     }
 
     [Fact]
@@ -82,9 +82,17 @@ public class LuaTests
         object[] r = Run("local s = Segment.New({x = 1, y = 2}, {x = 3, y = 4}) local x = s.startPoint.x s.endPoint = {x = 5, y = 6} return s, x, s.endPoint.y, tostring(s), s:ToString(), tostring(Segment)");
         Assert.Equal(new Vector2(5, 6), ((Segment)r[0]).endPoint);
         Assert.Equal(new object[] { 1.0, 6.0, r[0].ToString(), r[0].ToString(), "Table: Segment" }, r[1..]);
-        Assert.Contains("invalid arguments to method: Segment.New", Error("Segment.New({x = 1, y = 2})"));
+        Assert.StartsWith("[string \"chunk\"]:1: invalid arguments to method: Segment.New", Error("Segment.New({x = 1, y = 2})"));
         Assert.Contains("Segment expected at argument 1", Error("Segment.ToString({})"));
         Assert.Contains("unknown member name startPoint", Error("return Segment.startPoint"));
+    }
+
+    [Fact]
+    public void LuaGoesOnAfterOneCSharpErrorAfterAnother()
+    {
+        LuaManager.Start(Script(""));
+        object[] r = Run("local a, b = pcall(Segment.New, {x = 1}) local c, d = pcall(GameManager.OnSyncTime, 'x') return a, b, c, d, 'after both'");
+        Assert.Equal(new object[] { false, "invalid arguments to method: Segment.New", false, "The input string 'x' was not in a correct format.", "after both" }, r);
     }
 
     [Fact]

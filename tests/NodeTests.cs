@@ -88,7 +88,7 @@ public class NodeTests
     [Fact]
     public void NodeMembersMoveAllTheirMembers()
     {
-        Image g1 = Img("g1", home), g2 = Img("g2", home);
+        Image bg = Img("bg", home), g1 = Img("g1", home), g2 = Img("g2", home);
         g2.transform.localPosition = new Vector3(5, 0, 0);
         var members = new GameObject("m").AddComponent<NodeMembers>();
 
@@ -103,6 +103,7 @@ public class NodeTests
         Assert.False(g1.gameObject.activeSelf || g2.gameObject.activeSelf);
         Run("a:DetachParent(false); a:SetActive(true)", members);
         Assert.True(g1.transform.parent == home && g2.transform.parent == home && g2.gameObject.activeSelf);
+        Assert.Equal(new[] { "bg", "g1", "g2" }, new[] { home.GetChild(0).name, home.GetChild(1).name, home.GetChild(2).name });
         Assert.Equal(new Vector3(-95, 0, 0), g2.transform.localPosition);
     }
 
@@ -110,12 +111,13 @@ public class NodeTests
     public void ScrollTableVerViewStacksTheRenderedRows()
     {
         var camera = new GameObject("c").AddComponent<Camera>();
-        foreach (var (dir, expected) in new[] { (1, new float[] { 0, 30, 80 }), (0, new float[] { 0, -30, -80 }) })
+        foreach (var (dir, expected) in new[] { (1, new float[] { 0, 30, 80, 100 }), (0, new float[] { 0, -30, -80, -100 }) })
         {
             var view = new GameObject("v", typeof(RectTransform), typeof(ScrollRect));
             var content = Rect(view.transform, 0, 0, 100, 300);
+            content.pivot = new Vector2(0.5f, 1 - dir);
             view.GetComponent<ScrollRect>().content = content;
-            var rows = new[] { Rect(content, 0, 0, 100, 30), Rect(content, 0, 0, 100, 50), Rect(content, 0, 0, 100, 20) };
+            var rows = new[] { Rect(content, 0, 0, 100, 30), Rect(content, 0, 0, 100, 50), Rect(content, 0, 0, 100, 20), Rect(content, 0, 0, 100, 40) };
             var table = view.AddComponent<ScrollTableVerView>();
             object[] r = Run(@"T.seen = {}
 a.direction = b; a.startItemCount = 3; a.curCamera = c
@@ -124,7 +126,16 @@ return a.direction, a.startItemCount, a.curCamera == c", table, dir, camera, row
             Assert.Equal(new object[] { (ScrollTableVerView.Direction)dir, 3.0, true }, r);
             Engine.RunFrame();
             Assert.Equal(new object[] { 0.0, 1.0, 2.0 }, LuaScriptMgr.DoString(LuaManager.L, "return table.unpack(T.seen)"));
+            Assert.Equal(100, content.rect.height);
+            // viewport -50..50: the last row's far edge comes inside at 60 (row 3, 40 high, then outside), at 160 (nil ends it)
+            foreach (var (y, n) in new[] { (60, 4.0), (160, 5.0), (160, 5.0) })
+            {
+                content.anchoredPosition = new Vector2(0, (1 - 2 * dir) * y);
+                view.GetComponent<ScrollRect>().onValueChanged.Invoke(Vector2.zero);
+                Assert.Equal(new object[] { n, n - 1 }, LuaScriptMgr.DoString(LuaManager.L, "return #T.seen, T.seen[#T.seen]"));
+            }
             Assert.Equal(expected, Array.ConvertAll(rows, row => row.anchoredPosition.y));
+            Assert.Equal(140, content.rect.height);
             Assert.Equal(dir == 0 ? 1 : 0, rows[2].pivot.y);
         }
     }

@@ -137,6 +137,7 @@ function Test.Drive(p, q)
     local data = p:CreateData()
     p:OnEnter(data) p:OnSave(data) p:OnRecover(data)
     local action = p:OnExit()
+    action()
     p:OnInactive() p:OnClose()
     return p.panelName, data, action, p == q, q.panelName
 end");
@@ -144,8 +145,7 @@ end");
         var panel = Panel<TestPanel>("Shop", go => { }).GetComponent<TestPanel>();
         var other = Panel<OtherPanel>("Other", go => { }).GetComponent<TestPanel>();
         var r = LuaManager.Call("Test", "Drive", new object[] { panel, other });
-        ((Action)r[2])();
-        Assert.Equal(new[] { "OnOpen", "OnActive", "OnEnter", "OnSave", "OnRecover", "OnExit", "OnInactive", "OnClose", "action" }, log);
+        Assert.Equal(new[] { "OnOpen", "OnActive", "OnEnter", "OnSave", "OnRecover", "OnExit", "action", "OnInactive", "OnClose" }, log);
         Assert.Equal(new object[] { "TestPanel", panel.data, r[2], false, "OtherPanel" }, r);
         Assert.IsType<PanelData>(r[1]);
         var error = Assert.Throws<Exception>(() => LuaScriptMgr.DoString(LuaManager.L, "BasePanel.New()"));

@@ -5,15 +5,11 @@ namespace LuaInterface
 {
     public static class LuaDLL
     {
-        // Raises a Lua error: the calling script's position, then the message; does not return (the error unwinds to
-        // the protected call).
+        // Raises a Lua error with the message; does not return. It is thrown as a C# exception, which the function that
+        // Lua called gives back for its Lua wrapper to raise from the calling script's position (LuaScriptMgr.Guard).
         public static int luaL_error(IntPtr L, string message)
         {
-            KeraLua.Lua lua = KeraLua.Lua.FromIntPtr(L);
-            lua.Where(1);
-            lua.PushString(message);
-            lua.Concat(2);
-            return lua.Error();
+            throw new Exception(message);
         }
 
         public static int lua_gettop(IntPtr L) { return KeraLua.Lua.FromIntPtr(L).GetTop(); }

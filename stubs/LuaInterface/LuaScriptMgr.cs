@@ -20,7 +20,15 @@ namespace LuaInterface
         }
 
         const int Registry = (int)LuaRegistry.Index;
-        const string Cache = "LuaInterface.cache", Generic = "LuaInterface.object";
+        const string Cache = "LuaInterface.cache", Generic = "LuaInterface.object", Marker = "LuaInterface.error", Wrapper = "LuaInterface.wrap";
+        // Makes the Lua function that stands for a C# one: it raises, from the caller's position, the error that the C# side
+        // gives back behind the marker (so no Lua error unwinds through a C# frame).
+        const string WrapperChunk = @"local marker, pack, unpack, rawequal, error = ..., table.pack, table.unpack, rawequal, error
+return function(f) return function(...)
+    local r = pack(f(...))
+    if rawequal(r[1], marker) then error(r[2], 2) end
+    return unpack(r, 1, r.n)
+end end";
         static readonly List<Lua> states = new List<Lua>();
         // Every function handed to Lua stays here, so the GC never collects a delegate native code still calls.
         static readonly Dictionary<Delegate, KeraLua.LuaFunction> alive = new Dictionary<Delegate, KeraLua.LuaFunction>();
@@ -41,6 +49,12 @@ namespace LuaInterface
             lua.SetField(-2, "__mode");
             lua.SetMetaTable(-2);
             lua.SetField(Registry, Cache);
+            lua.LoadString(WrapperChunk, "=LuaInterface");
+            lua.NewTable();
+            lua.PushCopy(-1);
+            lua.SetField(Registry, Marker);
+            lua.Call(1, 1);
+            lua.SetField(Registry, Wrapper);
             lua.NewMetaTable(Generic);
             SetMeta(lua);
             lua.Pop(1);
@@ -119,14 +133,14 @@ namespace LuaInterface
             }
             foreach (LuaMethod m in regs)
             {
-                lua.PushCFunction(Guard(m.func));
+                PushFunction(lua, m.func);
                 lua.SetField(-2, m.name);
             }
             libTables[lua.ToPointer(-1)] = lib;
             lua.NewTable();
-            lua.PushCFunction(Guard(StaticIndex));
+            PushFunction(lua, StaticIndex);
             lua.SetField(-2, "__index");
-            lua.PushCFunction(Guard(StaticNewIndex));
+            PushFunction(lua, StaticNewIndex);
             lua.SetField(-2, "__newindex");
             lua.GetField(-2, "__tostring");
             lua.SetField(-2, "__tostring");
@@ -161,7 +175,15 @@ namespace LuaInterface
             RegisterLib(L, libName, null, regs, new LuaField[0], null);
         }
 
-        // Wraps a C# function for Lua: a C# exception becomes a Lua error with its message.
+        // Pushes a C# function for Lua, reached through the wrapper: a C# exception becomes a Lua error with its message.
+        static void PushFunction(Lua lua, LuaCSFunction f)
+        {
+            lua.GetField(Registry, Wrapper);
+            lua.PushCFunction(Guard(f));
+            lua.Call(1, 1);
+        }
+
+        // Catches every exception and gives back the marker and its message, for the wrapper to raise.
         static KeraLua.LuaFunction Guard(LuaCSFunction f)
         {
             KeraLua.LuaFunction g;
@@ -169,10 +191,14 @@ namespace LuaInterface
                 return g;
             g = L =>
             {
-                string error;
                 try { return f(L); }
-                catch (Exception e) { error = e.GetBaseException().Message; }
-                return LuaDLL.luaL_error(L, error);
+                catch (Exception e)
+                {
+                    Lua lua = Lua.FromIntPtr(L);
+                    lua.GetField(Registry, Marker);
+                    lua.PushString(e.GetBaseException().Message);
+                    return 2;
+                }
             };
             alive[f] = g;
             return g;
@@ -185,6 +211,7 @@ namespace LuaInterface
             Put(lua, "__gc", Gc);
             Put(lua, "__eq", Eq);
             Put(lua, "__tostring", ToText);
+            Put(lua, "__call", Call);
         }
 
         static void Put(Lua lua, string key, LuaCSFunction f)
@@ -192,7 +219,7 @@ namespace LuaInterface
             lua.PushString(key);
             if (lua.RawGet(-2) == LuaType.Nil)
             {
-                lua.PushCFunction(Guard(f));
+                PushFunction(lua, f);
                 lua.SetField(-3, key);
             }
             lua.Pop(1);
@@ -283,6 +310,24 @@ namespace LuaInterface
         static int Eq(IntPtr L)
         {
             Push(L, Equals(GetLuaObject(L, 1), GetLuaObject(L, 2)));
+            return 1;
+        }
+
+        // A delegate is called with its arguments, as its parameters' types; it gives back its result.
+        static int Call(IntPtr L)
+        {
+            object o = GetLuaObject(L, 1);
+            Delegate d = o as Delegate;
+            if (d == null)
+                return LuaDLL.luaL_error(L, "attempt to call a " + o.GetType().Name + " value");
+            ParameterInfo[] ps = d.GetType().GetMethod("Invoke").GetParameters();
+            object[] args = new object[ps.Length];
+            for (int i = 0; i < args.Length; i++)
+                args[i] = GetNetObject(L, i + 2, ps[i].ParameterType);
+            object result = d.DynamicInvoke(args);
+            if (d.GetType().GetMethod("Invoke").ReturnType == typeof(void))
+                return 0;
+            Push(L, result);
             return 1;
         }
 
@@ -457,6 +502,8 @@ namespace LuaInterface
         static float Field(IntPtr L, int index, string key)
         {
             Lua lua = Lua.FromIntPtr(L);
+            if (lua.Type(index) != LuaType.Table)
+                LuaDLL.luaL_error(L, "attempt to index a " + lua.TypeName(index) + " value");
             lua.GetField(index, key);
             float value = (float)lua.ToNumber(-1);
             lua.Pop(1);
