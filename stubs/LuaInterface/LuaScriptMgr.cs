@@ -320,12 +320,13 @@ end end";
             Delegate d = o as Delegate;
             if (d == null)
                 return LuaDLL.luaL_error(L, "attempt to call a " + o.GetType().Name + " value");
-            ParameterInfo[] ps = d.GetType().GetMethod("Invoke").GetParameters();
+            MethodInfo invoke = d.GetType().GetMethod("Invoke");
+            ParameterInfo[] ps = invoke.GetParameters();
             object[] args = new object[ps.Length];
             for (int i = 0; i < args.Length; i++)
                 args[i] = GetNetObject(L, i + 2, ps[i].ParameterType);
             object result = d.DynamicInvoke(args);
-            if (d.GetType().GetMethod("Invoke").ReturnType == typeof(void))
+            if (invoke.ReturnType == typeof(void))
                 return 0;
             Push(L, result);
             return 1;
