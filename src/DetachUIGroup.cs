@@ -56,6 +56,7 @@ public class DetachUIGroup : MonoBehaviour
     public void Clear()
     {
         SelfNode = new DetachNode();
+        SelfNode.tran = transform;
     }
 
     public void DilatationSelfNode(DetachNode node)

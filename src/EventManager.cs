@@ -196,9 +196,9 @@ public static class EventManager
         // When the scripting layer is disabled, the event is dropped silently.
         if (LuaManager.enabled)
         {
-            // Only the first of the params values is forwarded to the scripting side, alongside
-            // the event name.
-            LuaManager.Call("CToLuaEvent", "Brocast", new object[] { evtType, args[0] });
+            // Only the first of the params values (nil when none is given) is forwarded to the
+            // scripting side, alongside the event name.
+            LuaManager.Call("CToLuaEvent", "Brocast", new object[] { evtType, args.Length > 0 ? args[0] : null });
         }
     }
 

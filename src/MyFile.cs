@@ -180,7 +180,7 @@ public class MyFile
         {
             // The stream is closed only inside the queued handler, so it stays open until the main
             // thread runs that handler.
-            FileStream fs = new FileStream(name, FileMode.Open);
+            FileStream fs = new FileStream(name, FileMode.Open, FileAccess.Read);
             // The buffer is sized once from the length at open time, and a single read is issued
             // for it.
             byte[] bytes = new byte[fs.Length];
@@ -190,6 +190,10 @@ public class MyFile
                 // the main queue to run there.
                 HandlerQueue.main.Add(delegate ()
                 {
+                    // EndRead gives the read's error; a failed or short read, as a failed open, is
+                    // logged and runs no callback.
+                    try { if (fs.EndRead(ar) < bytes.Length) throw new EndOfStreamException(); }
+                    catch (Exception e) { fs.Close(); Global.LogWarning("Read bytes async failed : " + name + "\n" + e); return; }
                     fs.Close();
                     if (callback != null) callback(bytes);
                 });
@@ -219,6 +223,9 @@ public class MyFile
                 // until that handler runs.
                 HandlerQueue.main.Add(delegate ()
                 {
+                    // EndWrite gives the write's error; a failed write is logged and runs no callback.
+                    try { fs.EndWrite(ar); }
+                    catch (Exception e) { fs.Close(); Global.LogWarning("Write bytes async failed : " + name + "\n" + e); return; }
                     fs.Close();
                     if (callback != null) callback();
                 });
@@ -446,19 +453,17 @@ public class MyFile
                 Directory.CreateDirectory(destPath + temp);
             }
 
+            success = true;
             for (int i = 0; i < files.Length; i++)
             {
                 string temp = files[i].Substring(srcPath.Length);
                 // MoveFile logs and returns false rather than throwing, so a failed file does not
-                // stop the loop before the source tree is deleted.
-                MoveFile(files[i], destPath + temp);
+                // stop the loop; it is remembered instead.
+                success &= MoveFile(files[i], destPath + temp);
             }
 
-            // The whole source tree is removed after the moves, including any files whose move
-            // failed.
-            Directory.Delete(srcPath, true);
-
-            success = true;
+            // The source tree is removed only when every file moved, so a file that failed stays.
+            if (success) Directory.Delete(srcPath, true);
         }
         catch (Exception e)
         {

@@ -355,7 +355,7 @@ public class MyUtil
         T result;
         using (var ms = new MemoryStream(data))
         {
-            result = (T)Serializer.Deserialize(Type.GetType(typeof(T).FullName), ms);
+            result = (T)Serializer.Deserialize(typeof(T), ms);
         }
         return result;
     }
@@ -471,7 +471,7 @@ public class MyUtil
         }
         catch
         {
-            return saids1.Length - saids2.Length;
+            return string.CompareOrdinal(version1, version2);
         }
     }
 

@@ -10,11 +10,12 @@ public class UITweenRotate : UITween<Vector3>
 			go.transform.eulerAngles = to;
 		}
 
-		// Rotates by the Euler difference as one axis and angle. For example, from (0,0,0) to
-		// (0,0,90), the axis is (0,0,1) and the angle is 90.
-		Vector3  deltaVec3 = to - go.transform.localRotation.eulerAngles;
-		Vector3  deltaVec3N = deltaVec3.normalized;
-		float	 deltaMagnitude = deltaVec3.magnitude;
+		// Rotates by the one axis and angle that turn the current rotation into the target. For
+		// example, from (0,0,0) to (0,0,90), the axis is (0,0,1) and the angle is 90.
+		Quaternion deltaRotation = Quaternion.Inverse( go.transform.localRotation ) * Quaternion.Euler( to );
+		Vector3  deltaVec3N;
+		float	 deltaMagnitude;
+		deltaRotation.ToAngleAxis( out deltaMagnitude, out deltaVec3N );
 
 		return LeanTween.rotateAroundLocal(go, deltaVec3N, deltaMagnitude, time);
 	}

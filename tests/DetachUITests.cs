@@ -57,6 +57,9 @@ public class DetachUITests
 		girl.Find( "hat" ).gameObject.AddComponent<DetachUI>(); girl.Find( "cap" ).gameObject.AddComponent<DetachUI>();
 		Engine.RunFrame();
 		Assert.Equal( "a,b", Names( girl.Find( "back" ) ) );
+		// Cleared, the group grows a new tree under itself again.
+		group.Clear(); group.Init();
+		Assert.Equal( 2, Names( girl ).Split( ',' ).Count( n => n == "belt" ) );
 	}
 
 	[Fact]

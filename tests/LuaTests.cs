@@ -135,8 +135,9 @@ public class LuaTests
 
         LuaManager.Start(Script("got = {} CToLuaEvent = {} function CToLuaEvent.Brocast(name, arg) got[#got + 1] = name .. '=' .. tostring(arg) end"));
         EventManager.LuaBroadcast("SYNC_TIME", 12, "dropped");
+        EventManager.LuaBroadcast("NO_ARGS");
         LuaManager.enabled = false;
         EventManager.LuaBroadcast("OFF", 1);
-        Assert.Equal("SYNC_TIME=12", Run("return table.concat(got, ',')")[0]);
+        Assert.Equal("SYNC_TIME=12,NO_ARGS=nil", Run("return table.concat(got, ',')")[0]);
     }
 }

@@ -32,6 +32,8 @@ public class TweenTests
 		var rot = Run<UITweenRotate, Vector3>( new Vector3( 0, 0, 90 ), g => g.transform.localRotation.eulerAngles );
 		Assert.Equal( 45f, rot.half.z, 3 );
 		Assert.Equal( 90f, rot.end.z, 3 );
+		var both = Run<UITweenRotate, Vector3>( new Vector3( 30, 40, 0 ), g => g.transform.localRotation.eulerAngles ).end;
+		Assert.Equal( ( 30f, 40f, 0f ), ( MathF.Round( both.x, 3 ), MathF.Round( both.y, 3 ), MathF.Round( both.z, 3 ) ) );
 	}
 
 	[Fact]

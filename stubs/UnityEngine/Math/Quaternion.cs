@@ -70,6 +70,15 @@ namespace UnityEngine
             return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
         }
 
+        // Angle in degrees (0..360) about a unit axis; with no rotation the axis is (1, 0, 0).
+        public void ToAngleAxis(out float angle, out Vector3 axis)
+        {
+            float n = (float)Math.Sqrt(x * x + y * y + z * z + w * w);
+            float c = Mathf.Clamp(w / n, -1f, 1f), s = (float)Math.Sqrt(1f - c * c);
+            angle = 2f * (float)Math.Acos(c) * Mathf.Rad2Deg;
+            axis = s < 1e-6f ? new Vector3(1f, 0f, 0f) : new Vector3(x / n / s, y / n / s, z / n / s);
+        }
+
         public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
