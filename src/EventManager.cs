@@ -12,29 +12,29 @@ public static class EventManager
     public static void AddListener(string evtType, Action handler)
     {
         // Removing first means a handler added twice is still called only once per broadcast.
-        RemveListener(evtType, handler);
-        if (OnListenerAdding(evtType, (Delegate)handler))
+        RemoveListener(evtType, handler);
+        if (OnListenerAdding(evtType, handler))
             eventTable[evtType] = (Action)eventTable[evtType] + handler;
     }
 
     public static void AddListener<T>(string evtType, Action<T> handler)
     {
-        RemveListener<T>(evtType, handler);
-        if (OnListenerAdding(evtType, (Delegate)handler))
+        RemoveListener<T>(evtType, handler);
+        if (OnListenerAdding(evtType, handler))
             eventTable[evtType] = (Action<T>)eventTable[evtType] + handler;
     }
 
     public static void AddListener<T, U>(string evtType, Action<T, U> handler)
     {
-        RemveListener<T, U>(evtType, handler);
-        if (OnListenerAdding(evtType, (Delegate)handler))
+        RemoveListener<T, U>(evtType, handler);
+        if (OnListenerAdding(evtType, handler))
 			eventTable[evtType] = (Action<T, U>)eventTable[evtType] + handler;
     }
 
     public static void AddListener<T, U, V>(string evtType, Action<T, U, V> handler)
     {
-        RemveListener<T, U, V>(evtType, handler);
-        if (OnListenerAdding(evtType, (Delegate)handler))
+        RemoveListener<T, U, V>(evtType, handler);
+        if (OnListenerAdding(evtType, handler))
 			eventTable[evtType] = (Action<T, U, V>)eventTable[evtType] + handler;
     }
 
@@ -54,36 +54,36 @@ public static class EventManager
         return retValue;
     }
 
-    public static void RemveListener(string evtType, Action handler)
+    public static void RemoveListener(string evtType, Action handler)
     {
-        if (OnListenerRemoving(evtType, (Delegate)handler))
+        if (OnListenerRemoving(evtType, handler))
         {
             eventTable[evtType] = (Action)eventTable[evtType] - handler;
             OnListenerRemoved(evtType);
         }
     }
 
-    public static void RemveListener<T>(string evtType, Action<T> handler)
+    public static void RemoveListener<T>(string evtType, Action<T> handler)
     {
-        if (OnListenerRemoving(evtType, (Delegate)handler))
+        if (OnListenerRemoving(evtType, handler))
         {
             eventTable[evtType] = (Action<T>)eventTable[evtType] - handler;
             OnListenerRemoved(evtType);
         }
     }
 
-    public static void RemveListener<T, U>(string evtType, Action<T, U> handler)
+    public static void RemoveListener<T, U>(string evtType, Action<T, U> handler)
     {
-        if (OnListenerRemoving(evtType, (Delegate)handler))
+        if (OnListenerRemoving(evtType, handler))
         {
             eventTable[evtType] = (Action<T, U>)eventTable[evtType] - handler;
             OnListenerRemoved(evtType);
         }
     }
 
-    public static void RemveListener<T, U, V>(string evtType, Action<T, U, V> handler)
+    public static void RemoveListener<T, U, V>(string evtType, Action<T, U, V> handler)
     {
-        if (OnListenerRemoving(evtType, (Delegate)handler))
+        if (OnListenerRemoving(evtType, handler))
         {
             eventTable[evtType] = (Action<T, U, V>)eventTable[evtType] - handler;
             OnListenerRemoved(evtType);

@@ -124,7 +124,7 @@ public class LuaTests
         EventManager.Broadcast("e3", 3, "c", true);
         Assert.Equal("012b3cTrue", got);
         Assert.Throws<Exception>(() => EventManager.AddListener<string>("e1", s => { }));
-        EventManager.RemveListener("e0", a0);
+        EventManager.RemoveListener("e0", a0);
         TextWriter stderr = Console.Error;
         StringWriter warnings = new StringWriter();
         Console.SetError(warnings);
