@@ -30,7 +30,7 @@ public class DetachUIGroup : MonoBehaviour
         detachs.Add(detach);
     }
 
-    public static Transform CreatNewNodeTransform(string name,Transform parent)
+    public static Transform CreateNewNodeTransform(string name,Transform parent)
     {
         GameObject go = new GameObject(name, typeof(RectTransform));
         MyUtil.SetParent(go.transform, parent);
@@ -61,22 +61,22 @@ public class DetachUIGroup : MonoBehaviour
 
     public void DilatationSelfNode(DetachNode node)
     {
-        DetachNode.Dilatation(SelfNode, node,CreatNewNodeTransform);
+        DetachNode.Dilatation(SelfNode, node,CreateNewNodeTransform);
     }
 
     public void SetChildParent(DetachUI child)
     {
         DetachNode node=child.GetNode();
 		// Sibling order is only rebuilt when Dilatation reports that the tree grew.
-		if (DetachNode.Dilatation(SelfNode, node, CreatNewNodeTransform))
+		if (DetachNode.Dilatation(SelfNode, node, CreateNewNodeTransform))
 		{
-			InsortChildrend(SelfNode);
+			SortChildren(SelfNode);
 		}
         SetNodeParent(node, SelfNode);
     }
    
    
-    static void InsortChildrend(DetachNode node)
+    static void SortChildren(DetachNode node)
     {
 	    // Expects at least one entry; an empty detach list throws here.
 	    int lastIndex=node.detach[0].tran.GetSiblingIndex();
@@ -84,7 +84,7 @@ public class DetachUIGroup : MonoBehaviour
 	    {
 		    if(node.detach[i].detach!=null)
 		    {
-			    InsortChildrend(node.detach[i].detach);
+			    SortChildren(node.detach[i].detach);
 			    
 		    }
 		    // Places every entry (the first stays put) in consecutive sibling slots, recursing
@@ -149,30 +149,30 @@ public class DetachUIGroup : MonoBehaviour
     public void DetachChildren()
     {
 	    int t = 0;
-	    List<List<DetachUI>> detachses=new List<List<DetachUI>>();
-	    List<DetachUI> de=new List<DetachUI>();
+	    List<List<DetachUI>> batches=new List<List<DetachUI>>();
+	    List<DetachUI> batch=new List<DetachUI>();
 	    // Splits detachs into lists of at most onceDetachCount, in order; a count of zero or below
 	    // leaves everything in one list.
 	    for (int i=0;i<detachs.Count;i++)
 	    {
 		    if (t == 0) {
-			    de = new List<DetachUI> ();
-			    detachses.Add (de);
+			    batch = new List<DetachUI> ();
+			    batches.Add (batch);
 		    }
-		    de.Add (detachs [i]);
+		    batch.Add (detachs [i]);
 		    t++;
 		    if (t >= onceDetachCount) {
 			    t = 0;
 			  
 		    }
 	    }
-	    for (int i=0;i<detachses.Count;i++) {
+	    for (int i=0;i<batches.Count;i++) {
 		    // The loop index is copied so each delayed callback keeps its own batch rather than
 		    // the final value of i.
 		    int it = i;
             // Each batch of detachs runs 0.1s after the previous one, starting at 0.1s, so 25
             // entries with onceDetachCount 10 run at 0.1s, 0.2s and 0.3s.
-            MyTimer.SetTimeout(gameObject, 0.1f * (it + 1), () => DetachBatches(detachses[it]));
+            MyTimer.SetTimeout(gameObject, 0.1f * (it + 1), () => DetachBatches(batches[it]));
 	    }
     }
 
@@ -193,26 +193,26 @@ public class DetachUIGroup : MonoBehaviour
     public void CombineChildren()
     {
         	    int t = 0;
-	    List<List<DetachUI>> detachses=new List<List<DetachUI>>();
-	    List<DetachUI> de=new List<DetachUI>();
+	    List<List<DetachUI>> batches=new List<List<DetachUI>>();
+	    List<DetachUI> batch=new List<DetachUI>();
 	    for (int i=0;i<detachs.Count;i++)
 	    {
 		    if (t == 0) {
-			    de = new List<DetachUI> ();
-			    detachses.Add (de);
+			    batch = new List<DetachUI> ();
+			    batches.Add (batch);
 		    }
-		    de.Add (detachs [i]);
+		    batch.Add (detachs [i]);
 		    t++;
 		    if (t >= onceDetachCount) {
 			    t = 0;
 			  
 		    }
 	    }
-	    for (int i=0;i<detachses.Count;i++) {
+	    for (int i=0;i<batches.Count;i++) {
 		    int it = i;
             // Combine batches start at once, so the first batch runs on the 0 delay and later ones
             // 0.1s apart.
-            MyTimer.SetTimeout(gameObject, 0.1f * it, () => CombineBatches(detachses[it]));
+            MyTimer.SetTimeout(gameObject, 0.1f * it, () => CombineBatches(batches[it]));
 	    }
     }
 

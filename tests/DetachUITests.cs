@@ -49,8 +49,8 @@ public class DetachUITests
 		Assert.Equal( "shoes,cloth,back,belt,front", Names( girl ) );
 
 		var self = new DetachNode { tran = P( girl, "copy" ) };
-		Assert.True( DetachNode.Dilatation( self, node, DetachUIGroup.CreatNewNodeTransform ) );
-		Assert.False( DetachNode.Dilatation( self, node, DetachUIGroup.CreatNewNodeTransform ) );
+		Assert.True( DetachNode.Dilatation( self, node, DetachUIGroup.CreateNewNodeTransform ) );
+		Assert.False( DetachNode.Dilatation( self, node, DetachUIGroup.CreateNewNodeTransform ) );
 		Assert.Equal( "collar", Names( girl.Find( "copy/front" ) ).Split( ',' )[1] );
 		// The group's first entry (back) grows a sub-node out of order: it is sorted too.
 		P( girl, "hat/back/b" ); P( girl, "cap/back/a" ); P( girl, "cap/back/b" );
