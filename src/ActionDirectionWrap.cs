@@ -12,25 +12,21 @@ public class ActionDirectionWrap
 	/// </summary>
 	private static LuaMethod[] enums = new LuaMethod[]
 	{
-		new LuaMethod("Up", new LuaCSFunction(ActionDirectionWrap.GetUp)),
-		new LuaMethod("LeftUp", new LuaCSFunction(ActionDirectionWrap.GetLeftUp)),
-		new LuaMethod("Left", new LuaCSFunction(ActionDirectionWrap.GetLeft)),
-		new LuaMethod("LeftDown", new LuaCSFunction(ActionDirectionWrap.GetLeftDown)),
-		new LuaMethod("Down", new LuaCSFunction(ActionDirectionWrap.GetDown)),
-		new LuaMethod("RightDown", new LuaCSFunction(ActionDirectionWrap.GetRightDown)),
-		new LuaMethod("Right", new LuaCSFunction(ActionDirectionWrap.GetRight)),
-		new LuaMethod("RightUp", new LuaCSFunction(ActionDirectionWrap.GetRightUp)),
-		new LuaMethod("End", new LuaCSFunction(ActionDirectionWrap.GetEnd)),
-		new LuaMethod("IntToEnum", new LuaCSFunction(ActionDirectionWrap.IntToEnum))
+		new LuaMethod("Up", GetUp),
+		new LuaMethod("LeftUp", GetLeftUp),
+		new LuaMethod("Left", GetLeft),
+		new LuaMethod("LeftDown", GetLeftDown),
+		new LuaMethod("Down", GetDown),
+		new LuaMethod("RightDown", GetRightDown),
+		new LuaMethod("Right", GetRight),
+		new LuaMethod("RightUp", GetRightUp),
+		new LuaMethod("End", GetEnd),
+		new LuaMethod("IntToEnum", IntToEnum)
 	};
-
-	public ActionDirectionWrap()
-	{
-	}
 
 	public static void Register(IntPtr L)
 	{
-		LuaScriptMgr.RegisterLib(L, "ActionDirection", typeof(ActionDirection), ActionDirectionWrap.enums);
+		LuaScriptMgr.RegisterLib(L, "ActionDirection", typeof(ActionDirection), enums);
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]

@@ -9,21 +9,17 @@ public class ActionTypeWrap
 {
 	private static LuaMethod[] enums = new LuaMethod[]
 	{
-		new LuaMethod("Null", new LuaCSFunction(ActionTypeWrap.GetNull)),
-		new LuaMethod("Idle", new LuaCSFunction(ActionTypeWrap.GetIdle)),
-		new LuaMethod("Move", new LuaCSFunction(ActionTypeWrap.GetMove)),
-		new LuaMethod("Attack", new LuaCSFunction(ActionTypeWrap.GetAttack)),
-		new LuaMethod("End", new LuaCSFunction(ActionTypeWrap.GetEnd)),
-		new LuaMethod("IntToEnum", new LuaCSFunction(ActionTypeWrap.IntToEnum))
+		new LuaMethod("Null", GetNull),
+		new LuaMethod("Idle", GetIdle),
+		new LuaMethod("Move", GetMove),
+		new LuaMethod("Attack", GetAttack),
+		new LuaMethod("End", GetEnd),
+		new LuaMethod("IntToEnum", IntToEnum)
 	};
-
-	public ActionTypeWrap()
-	{
-	}
 
 	public static void Register(IntPtr L)
 	{
-		LuaScriptMgr.RegisterLib(L, "ActionType", typeof(ActionType), ActionTypeWrap.enums);
+		LuaScriptMgr.RegisterLib(L, "ActionType", typeof(ActionType), enums);
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]

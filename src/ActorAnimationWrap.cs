@@ -10,22 +10,18 @@ public class ActorAnimationWrap
 {
 	private static Type classType = typeof(ActorAnimation);
 
-	public ActorAnimationWrap()
-	{
-	}
-
 	public static void Register(IntPtr L)
 	{
 		LuaMethod[] regs = new LuaMethod[]
 		{
-			new LuaMethod("Create", new LuaCSFunction(ActorAnimationWrap.Create)),
-			new LuaMethod("Construct", new LuaCSFunction(ActorAnimationWrap.Construct)),
-			new LuaMethod("ToDirectionEnum", new LuaCSFunction(ActorAnimationWrap.ToDirectionEnum)),
-			new LuaMethod("Parse", new LuaCSFunction(ActorAnimationWrap.Parse)),
-			new LuaMethod("Play", new LuaCSFunction(ActorAnimationWrap.Play)),
-			new LuaMethod("New", new LuaCSFunction(ActorAnimationWrap._CreateActorAnimation)),
-			new LuaMethod("GetClassType", new LuaCSFunction(ActorAnimationWrap.GetClassType)),
-			new LuaMethod("__eq", new LuaCSFunction(ActorAnimationWrap.Lua_Eq))
+			new LuaMethod("Create", Create),
+			new LuaMethod("Construct", Construct),
+			new LuaMethod("ToDirectionEnum", ToDirectionEnum),
+			new LuaMethod("Parse", Parse),
+			new LuaMethod("Play", Play),
+			new LuaMethod("New", _CreateActorAnimation),
+			new LuaMethod("GetClassType", GetClassType),
+			new LuaMethod("__eq", Lua_Eq)
 		};
 		LuaField[] fields = new LuaField[0];
 		LuaScriptMgr.RegisterLib(L, "ActorAnimation", typeof(ActorAnimation), regs, fields, typeof(SpriteAnimation));
@@ -43,7 +39,7 @@ public class ActorAnimationWrap
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int GetClassType(IntPtr L)
 	{
-		LuaScriptMgr.Push(L, ActorAnimationWrap.classType);
+		LuaScriptMgr.Push(L, classType);
 		return 1;
 	}
 

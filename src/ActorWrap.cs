@@ -10,24 +10,20 @@ public class ActorWrap
 {
 	private static Type classType = typeof(Actor);
 
-	public ActorWrap()
-	{
-	}
-
 	public static void Register(IntPtr L)
 	{
 		LuaMethod[] regs = new LuaMethod[]
 		{
-			new LuaMethod("PlayShortEffect", new LuaCSFunction(ActorWrap.PlayShortEffect)),
-			new LuaMethod("PlayRemoteEffect", new LuaCSFunction(ActorWrap.PlayRemoteEffect)),
-			new LuaMethod("PlayIdleEffect", new LuaCSFunction(ActorWrap.PlayIdleEffect)),
-			new LuaMethod("Play", new LuaCSFunction(ActorWrap.Play)),
-			new LuaMethod("ClearEffects", new LuaCSFunction(ActorWrap.ClearEffects)),
-			new LuaMethod("TakeoverEffect", new LuaCSFunction(ActorWrap.TakeoverEffect)),
-			new LuaMethod("Clear", new LuaCSFunction(ActorWrap.Clear)),
-			new LuaMethod("New", new LuaCSFunction(ActorWrap._CreateActor)),
-			new LuaMethod("GetClassType", new LuaCSFunction(ActorWrap.GetClassType)),
-			new LuaMethod("__eq", new LuaCSFunction(ActorWrap.Lua_Eq))
+			new LuaMethod("PlayShortEffect", PlayShortEffect),
+			new LuaMethod("PlayRemoteEffect", PlayRemoteEffect),
+			new LuaMethod("PlayIdleEffect", PlayIdleEffect),
+			new LuaMethod("Play", Play),
+			new LuaMethod("ClearEffects", ClearEffects),
+			new LuaMethod("TakeoverEffect", TakeoverEffect),
+			new LuaMethod("Clear", Clear),
+			new LuaMethod("New", _CreateActor),
+			new LuaMethod("GetClassType", GetClassType),
+			new LuaMethod("__eq", Lua_Eq)
 		};
 		LuaField[] fields = new LuaField[0];
 		LuaScriptMgr.RegisterLib(L, "Actor", typeof(Actor), regs, fields, typeof(ActorAnimation));
@@ -43,7 +39,7 @@ public class ActorWrap
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int GetClassType(IntPtr L)
 	{
-		LuaScriptMgr.Push(L, ActorWrap.classType);
+		LuaScriptMgr.Push(L, classType);
 		return 1;
 	}
 

@@ -11,26 +11,22 @@ public class AdaptSelfWithParentWrap
 {
 	private static Type classType = typeof(AdaptSelfWithParent);
 
-	public AdaptSelfWithParentWrap()
-	{
-	}
-
 	public static void Register(IntPtr L)
 	{
 		LuaMethod[] regs = new LuaMethod[]
 		{
-			new LuaMethod("Reflash", new LuaCSFunction(AdaptSelfWithParentWrap.Reflash)),
-			new LuaMethod("AdaptPos", new LuaCSFunction(AdaptSelfWithParentWrap.AdaptPos)),
-			new LuaMethod("CalculateOffset", new LuaCSFunction(AdaptSelfWithParentWrap.CalculateOffset)),
-			new LuaMethod("New", new LuaCSFunction(AdaptSelfWithParentWrap._CreateAdaptSelfWithParent)),
-			new LuaMethod("GetClassType", new LuaCSFunction(AdaptSelfWithParentWrap.GetClassType)),
-			new LuaMethod("__eq", new LuaCSFunction(AdaptSelfWithParentWrap.Lua_Eq))
+			new LuaMethod("Reflash", Reflash),
+			new LuaMethod("AdaptPos", AdaptPos),
+			new LuaMethod("CalculateOffset", CalculateOffset),
+			new LuaMethod("New", _CreateAdaptSelfWithParent),
+			new LuaMethod("GetClassType", GetClassType),
+			new LuaMethod("__eq", Lua_Eq)
 		};
 		LuaField[] fields = new LuaField[]
 		{
-			new LuaField("parent", new LuaCSFunction(AdaptSelfWithParentWrap.get_parent), new LuaCSFunction(AdaptSelfWithParentWrap.set_parent)),
-			new LuaField("ignoreX", new LuaCSFunction(AdaptSelfWithParentWrap.get_ignoreX), new LuaCSFunction(AdaptSelfWithParentWrap.set_ignoreX)),
-			new LuaField("ignoreY", new LuaCSFunction(AdaptSelfWithParentWrap.get_ignoreY), new LuaCSFunction(AdaptSelfWithParentWrap.set_ignoreY))
+			new LuaField("parent", get_parent, set_parent),
+			new LuaField("ignoreX", get_ignoreX, set_ignoreX),
+			new LuaField("ignoreY", get_ignoreY, set_ignoreY)
 		};
 		LuaScriptMgr.RegisterLib(L, "AdaptSelfWithParent", typeof(AdaptSelfWithParent), regs, fields, typeof(MonoBehaviour));
 	}
@@ -45,7 +41,7 @@ public class AdaptSelfWithParentWrap
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int GetClassType(IntPtr L)
 	{
-		LuaScriptMgr.Push(L, AdaptSelfWithParentWrap.classType);
+		LuaScriptMgr.Push(L, classType);
 		return 1;
 	}
 
@@ -55,8 +51,7 @@ public class AdaptSelfWithParentWrap
 		// Slot 1 is the object being indexed. On null, the error message separates a Lua table
 		// lacking this member from an index on nil. luaL_error does not return, so the push below
 		// is never reached with null.
-		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
-		AdaptSelfWithParent adaptSelfWithParent = (AdaptSelfWithParent)luaObject;
+		AdaptSelfWithParent adaptSelfWithParent = (AdaptSelfWithParent)LuaScriptMgr.GetLuaObject(L, 1);
 		if (adaptSelfWithParent == null)
 		{
 			LuaTypes luaTypes = LuaDLL.lua_type(L, 1);
@@ -77,8 +72,7 @@ public class AdaptSelfWithParentWrap
 	private static int get_ignoreX(IntPtr L)
 	{
 		// Uses the same null handling as get_parent.
-		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
-		AdaptSelfWithParent adaptSelfWithParent = (AdaptSelfWithParent)luaObject;
+		AdaptSelfWithParent adaptSelfWithParent = (AdaptSelfWithParent)LuaScriptMgr.GetLuaObject(L, 1);
 		if (adaptSelfWithParent == null)
 		{
 			LuaTypes luaTypes = LuaDLL.lua_type(L, 1);
@@ -99,8 +93,7 @@ public class AdaptSelfWithParentWrap
 	private static int get_ignoreY(IntPtr L)
 	{
 		// Uses the same null handling as get_parent.
-		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
-		AdaptSelfWithParent adaptSelfWithParent = (AdaptSelfWithParent)luaObject;
+		AdaptSelfWithParent adaptSelfWithParent = (AdaptSelfWithParent)LuaScriptMgr.GetLuaObject(L, 1);
 		if (adaptSelfWithParent == null)
 		{
 			LuaTypes luaTypes = LuaDLL.lua_type(L, 1);
@@ -120,8 +113,7 @@ public class AdaptSelfWithParentWrap
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int set_parent(IntPtr L)
 	{
-		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
-		AdaptSelfWithParent adaptSelfWithParent = (AdaptSelfWithParent)luaObject;
+		AdaptSelfWithParent adaptSelfWithParent = (AdaptSelfWithParent)LuaScriptMgr.GetLuaObject(L, 1);
 		if (adaptSelfWithParent == null)
 		{
 			LuaTypes luaTypes = LuaDLL.lua_type(L, 1);
@@ -143,8 +135,7 @@ public class AdaptSelfWithParentWrap
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int set_ignoreX(IntPtr L)
 	{
-		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
-		AdaptSelfWithParent adaptSelfWithParent = (AdaptSelfWithParent)luaObject;
+		AdaptSelfWithParent adaptSelfWithParent = (AdaptSelfWithParent)LuaScriptMgr.GetLuaObject(L, 1);
 		if (adaptSelfWithParent == null)
 		{
 			LuaTypes luaTypes = LuaDLL.lua_type(L, 1);
@@ -165,8 +156,7 @@ public class AdaptSelfWithParentWrap
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int set_ignoreY(IntPtr L)
 	{
-		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
-		AdaptSelfWithParent adaptSelfWithParent = (AdaptSelfWithParent)luaObject;
+		AdaptSelfWithParent adaptSelfWithParent = (AdaptSelfWithParent)LuaScriptMgr.GetLuaObject(L, 1);
 		if (adaptSelfWithParent == null)
 		{
 			LuaTypes luaTypes = LuaDLL.lua_type(L, 1);
@@ -210,11 +200,11 @@ public class AdaptSelfWithParentWrap
 		}
 		if (num == 4)
 		{
-			RectTransform self2 = (RectTransform)LuaScriptMgr.GetUnityObject(L, 1, typeof(RectTransform));
-			RectTransform parent2 = (RectTransform)LuaScriptMgr.GetUnityObject(L, 2, typeof(RectTransform));
+			RectTransform self = (RectTransform)LuaScriptMgr.GetUnityObject(L, 1, typeof(RectTransform));
+			RectTransform parent = (RectTransform)LuaScriptMgr.GetUnityObject(L, 2, typeof(RectTransform));
 			bool ignoreX = LuaScriptMgr.GetBoolean(L, 3);
 			bool ignoreY = LuaScriptMgr.GetBoolean(L, 4);
-			AdaptSelfWithParent.AdaptPos(self2, parent2, ignoreX, ignoreY);
+			AdaptSelfWithParent.AdaptPos(self, parent, ignoreX, ignoreY);
 			return 0;
 		}
 		LuaDLL.luaL_error(L, "invalid arguments to method: AdaptSelfWithParent.AdaptPos");

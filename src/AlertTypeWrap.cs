@@ -3,7 +3,6 @@ using LuaInterface;
 
 public class AlertTypeWrap
 {
-	public AlertTypeWrap() {}
 	/// <summary>
 	/// Each string is the name Lua scripts use to read that kind from the AlertType table.
 	/// </summary>

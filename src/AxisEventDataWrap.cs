@@ -9,10 +9,6 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class AxisEventDataWrap
 {
-	public AxisEventDataWrap()
-	{
-	}
-
 	private static System.Type classType = typeof(UnityEngine.EventSystems.AxisEventData);
 
 	public static void Register(System.IntPtr L)

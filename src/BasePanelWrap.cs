@@ -8,10 +8,6 @@ using UnityEngine;
 /// </summary>
 public class BasePanelWrap
 {
-	public BasePanelWrap()
-	{
-	}
-
 	private static System.Type classType = typeof(BasePanel);
 
 	public static void Register(System.IntPtr L)

@@ -14,24 +14,24 @@ public class EventTriggerTypeWrap
 	/// </summary>
 	private static LuaMethod[] enums = new LuaMethod[]
 	{
-		new LuaMethod("PointerEnter", new LuaCSFunction(GetPointerEnter)), 
-		new LuaMethod("PointerExit", new LuaCSFunction(GetPointerExit)), 
-		new LuaMethod("PointerDown", new LuaCSFunction(GetPointerDown)), 
-		new LuaMethod("PointerUp", new LuaCSFunction(GetPointerUp)), 
-		new LuaMethod("PointerClick", new LuaCSFunction(GetPointerClick)), 
-		new LuaMethod("Drag", new LuaCSFunction(GetDrag)), 
-		new LuaMethod("Drop", new LuaCSFunction(GetDrop)), 
-		new LuaMethod("Scroll", new LuaCSFunction(GetScroll)), 
-		new LuaMethod("UpdateSelected", new LuaCSFunction(GetUpdateSelected)), 
-		new LuaMethod("Select", new LuaCSFunction(GetSelect)), 
-		new LuaMethod("Deselect", new LuaCSFunction(GetDeselect)), 
-		new LuaMethod("Move", new LuaCSFunction(GetMove)), 
-		new LuaMethod("InitializePotentialDrag", new LuaCSFunction(GetInitializePotentialDrag)), 
-		new LuaMethod("BeginDrag", new LuaCSFunction(GetBeginDrag)), 
-		new LuaMethod("EndDrag", new LuaCSFunction(GetEndDrag)), 
-		new LuaMethod("Submit", new LuaCSFunction(GetSubmit)), 
-		new LuaMethod("Cancel", new LuaCSFunction(GetCancel)), 
-		new LuaMethod("IntToEnum", new LuaCSFunction(IntToEnum))
+		new LuaMethod("PointerEnter", GetPointerEnter), 
+		new LuaMethod("PointerExit", GetPointerExit), 
+		new LuaMethod("PointerDown", GetPointerDown), 
+		new LuaMethod("PointerUp", GetPointerUp), 
+		new LuaMethod("PointerClick", GetPointerClick), 
+		new LuaMethod("Drag", GetDrag), 
+		new LuaMethod("Drop", GetDrop), 
+		new LuaMethod("Scroll", GetScroll), 
+		new LuaMethod("UpdateSelected", GetUpdateSelected), 
+		new LuaMethod("Select", GetSelect), 
+		new LuaMethod("Deselect", GetDeselect), 
+		new LuaMethod("Move", GetMove), 
+		new LuaMethod("InitializePotentialDrag", GetInitializePotentialDrag), 
+		new LuaMethod("BeginDrag", GetBeginDrag), 
+		new LuaMethod("EndDrag", GetEndDrag), 
+		new LuaMethod("Submit", GetSubmit), 
+		new LuaMethod("Cancel", GetCancel), 
+		new LuaMethod("IntToEnum", IntToEnum)
 	};
 
 	/// <summary>

@@ -6,22 +6,20 @@ using LuaInterface;
 /// equality, and scripts cannot construct it.
 /// </summary>
 public class ScrollTableVerViewWrap {
-	public ScrollTableVerViewWrap() {
-	}
 	private static Type classType = typeof(ScrollTableVerView);
 
 	public static void Register( nint L ) {
 		LuaMethod[] regs = new LuaMethod[] {
-		new LuaMethod( "New" , new LuaCSFunction( _CreateScrollTableVerView ) ),
-		new LuaMethod( "GetClassType" , new LuaCSFunction( GetClassType ) ),
-		new LuaMethod( "__eq" , new LuaCSFunction( Lua_Eq ) ),
+		new LuaMethod( "New" , _CreateScrollTableVerView ),
+		new LuaMethod( "GetClassType" , GetClassType ),
+		new LuaMethod( "__eq" , Lua_Eq ),
 	};
 
 		LuaField[] fields = new LuaField[] {
-		new LuaField( "direction" , new LuaCSFunction( get_direction ) , new LuaCSFunction( set_direction ) ),
-		new LuaField( "startItemCount" , new LuaCSFunction( get_startItemCount ) , new LuaCSFunction( set_startItemCount ) ),
-		new LuaField( "curCamera" , new LuaCSFunction( get_curCamera ) , new LuaCSFunction( set_curCamera ) ),
-		new LuaField( "onItemRender" , new LuaCSFunction( get_onItemRender ) , new LuaCSFunction( set_onItemRender ) ),
+		new LuaField( "direction" , get_direction , set_direction ),
+		new LuaField( "startItemCount" , get_startItemCount , set_startItemCount ),
+		new LuaField( "curCamera" , get_curCamera , set_curCamera ),
+		new LuaField( "onItemRender" , get_onItemRender , set_onItemRender ),
 
 	};
 		// The MonoBehaviour base type lets script lookups fall through to inherited Unity members

@@ -6,21 +6,19 @@ using LuaInterface;
 /// and convert it to a string.
 /// </summary>
 public class SegmentWrap {
-	public SegmentWrap() {
-	}
 	private static Type classType = typeof(Segment);
 
 	public static void Register( nint L ) {
 		LuaMethod[] regs = new LuaMethod[] {
-		new LuaMethod( "ToString" , new LuaCSFunction( ToString ) ),
-		new LuaMethod( "New" , new LuaCSFunction( _CreateSegment ) ),
-		new LuaMethod( "GetClassType" , new LuaCSFunction( GetClassType ) ),
-		new LuaMethod( "__tostring" , new LuaCSFunction( Lua_ToString ) ),
+		new LuaMethod( "ToString" , ToString ),
+		new LuaMethod( "New" , _CreateSegment ),
+		new LuaMethod( "GetClassType" , GetClassType ),
+		new LuaMethod( "__tostring" , Lua_ToString ),
 	};
 
 		LuaField[] fields = new LuaField[] {
-		new LuaField( "startPoint" , new LuaCSFunction( get_startPoint ) , new LuaCSFunction( set_startPoint ) ),
-		new LuaField( "endPoint" , new LuaCSFunction( get_endPoint ) , new LuaCSFunction( set_endPoint ) ),
+		new LuaField( "startPoint" , get_startPoint , set_startPoint ),
+		new LuaField( "endPoint" , get_endPoint , set_endPoint ),
 	};
 		// Segment is registered with object as its base, so only the members listed here are
 		// visible from Lua.
