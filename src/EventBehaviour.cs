@@ -6,10 +6,6 @@ public class EventBehaviour : MyBehaviour
 {
     Dictionary<string, Action> events = new Dictionary<string, Action>();
 
-    public EventBehaviour()
-    {
-    }
-
     /// <summary>
     /// Registering the same name again replaces the earlier handler.
     /// </summary>

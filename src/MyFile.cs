@@ -407,14 +407,14 @@ public class MyFile
             {
                 // Relies on the listed paths starting with the normalised source text; listings
                 // that use a different separator would not share that prefix.
-                string temp = directories[i].Substring(srcPath.Length);
-                Directory.CreateDirectory(destPath + temp);
+                string relativePath = directories[i].Substring(srcPath.Length);
+                Directory.CreateDirectory(destPath + relativePath);
             }
 
             for (int i = 0; i < files.Length; i++)
             {
-                string temp = files[i].Substring(srcPath.Length);
-                File.Copy(files[i], destPath + temp, true);
+                string relativePath = files[i].Substring(srcPath.Length);
+                File.Copy(files[i], destPath + relativePath, true);
             }
 
             success = true;
@@ -449,17 +449,17 @@ public class MyFile
 
             for (int i = 0; i < directories.Length; i++)
             {
-                string temp = directories[i].Substring(srcPath.Length);
-                Directory.CreateDirectory(destPath + temp);
+                string relativePath = directories[i].Substring(srcPath.Length);
+                Directory.CreateDirectory(destPath + relativePath);
             }
 
             success = true;
             for (int i = 0; i < files.Length; i++)
             {
-                string temp = files[i].Substring(srcPath.Length);
+                string relativePath = files[i].Substring(srcPath.Length);
                 // MoveFile logs and returns false rather than throwing, so a failed file does not
                 // stop the loop; it is remembered instead.
-                success &= MoveFile(files[i], destPath + temp);
+                success &= MoveFile(files[i], destPath + relativePath);
             }
 
             // The source tree is removed only when every file moved, so a file that failed stays.

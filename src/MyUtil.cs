@@ -205,8 +205,7 @@ public class MyUtil
     public static string FormatTime(long second) // 将秒转化为时、分、秒b并于arg里的格式(hh:mm:ss)拼接起来
     {
         second = second >= 0 ? second : 0;
-        string str = string.Empty;
-        str = FormatTime(second, "dd'd' HH:mm:ss");
+        string str = FormatTime(second, "dd'd' HH:mm:ss");
         if (str.StartsWith("0d "))
             str = str.Substring(3);
         return str;
@@ -419,12 +418,12 @@ public class MyUtil
     {
         const string fpRegex = @"^\((.*)\)$"; // 对带有括号的浮点数字符串做正则表达式匹配  
         Match m = Regex.Match(Regex.Replace(s, @"\s", ""), fpRegex); // 去除s中的空格，并对其依fpRegex表达式做匹配  
-        string vec = m.Groups[1].Value.ToString(); // 解析出Vector2的成分  
-        var saids = vec.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
+        string vec = m.Groups[1].Value; // 解析出Vector2的成分  
+        var parts = vec.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
         var vals = new float[3];
-        for (int i = 0; i < Mathf.Min(saids.Length, vals.Length); i++)
+        for (int i = 0; i < Mathf.Min(parts.Length, vals.Length); i++)
         {
-            vals[i] = float.Parse(saids[i]);
+            vals[i] = float.Parse(parts[i]);
         }
         return new Vector2(vals[0], vals[1]);
     }
@@ -438,12 +437,12 @@ public class MyUtil
     {
         const string fpRegex = @"^\((.*)\)$"; // 对带有括号的浮点数字符串做正则表达式匹配  
         Match m = Regex.Match(Regex.Replace(s, @"\s", ""), fpRegex); // 去除s中的空格，并对其依fpRegex表达式做匹配  
-        string vec = m.Groups[1].Value.ToString(); // 解析出Vector3的成分  
-        var saids = vec.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
+        string vec = m.Groups[1].Value; // 解析出Vector3的成分  
+        var parts = vec.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
         var vals = new float[3];
-        for (int i = 0; i < Mathf.Min(saids.Length, vals.Length); i++)
+        for (int i = 0; i < Mathf.Min(parts.Length, vals.Length); i++)
         {
-            vals[i] = float.Parse(saids[i]);
+            vals[i] = float.Parse(parts[i]);
         }
         return new Vector3(vals[0], vals[1], vals[2]);
     }
@@ -456,18 +455,18 @@ public class MyUtil
     // 比较字符串版本
     public static int CompareVersion(string version1, string version2)
     {
-        var saids1 = version1.Split(new char[] { '.' });
-        var saids2 = version2.Split(new char[] { '.' });
+        var parts1 = version1.Split(new char[] { '.' });
+        var parts2 = version2.Split(new char[] { '.' });
         try
         {
-            for (int i = 0; i < Mathf.Min(saids1.Length, saids2.Length); i++)
+            for (int i = 0; i < Mathf.Min(parts1.Length, parts2.Length); i++)
             {
-                if (saids1[i] != saids2[i])
+                if (parts1[i] != parts2[i])
                 {
-                    return int.Parse(saids1[i]) - int.Parse(saids2[i]);
+                    return int.Parse(parts1[i]) - int.Parse(parts2[i]);
                 }
             }
-            return saids1.Length - saids2.Length;
+            return parts1.Length - parts2.Length;
         }
         catch
         {
@@ -478,10 +477,10 @@ public class MyUtil
     // 获取包版本号
     public static string GetPkgVersion(string version)
     {
-        var saids = version.Split(new char[] { '.' });
+        var parts = version.Split(new char[] { '.' });
         version = string.Empty;
-        for (int i=0; i<saids.Length-1; ++i) {
-            version += saids[i] + ".";
+        for (int i=0; i<parts.Length-1; ++i) {
+            version += parts[i] + ".";
         }
         return TrimEnd(version, ".");
     }

@@ -52,8 +52,8 @@ public class UIDepth : MonoBehaviour
         }
         else
         {
-            // Covers every renderer below this object, including inactive ones are skipped since
-            // the default search excludes them.
+            // Covers every active renderer on and below this object; the default search skips
+            // inactive ones.
             var mrs = GetComponentsInChildren<Renderer>();
             foreach (var mr in mrs)
             {

@@ -7,7 +7,7 @@ public class UIEffectNoScale : MonoBehaviour {
 	void Awake () {
 		// Divides by the screen ratio over 720/1280; a 1080x1920 screen gives ratio 1, a wider one
 		// shrinks.
-		this.transform.localScale /= (Screen.width*1.0f/Screen.height * 1.0f / (ScreenSize.x / ScreenSize.y));
+		this.transform.localScale /= (Screen.width*1.0f/Screen.height / (ScreenSize.x / ScreenSize.y));
 	}
 
 	// Use this for initialization

@@ -7,7 +7,7 @@ public class UIEffectScale : MonoBehaviour {
 	void Awake () {
 		// Multiplies by the screen ratio over 720/1280; a 1440x1920 screen gives 0.75/0.5625,
 		// about 1.33x.
-		this.transform.localScale *= (Screen.width*1.0f/Screen.height * 1.0f / (ScreenSize.x / ScreenSize.y));
+		this.transform.localScale *= (Screen.width*1.0f/Screen.height / (ScreenSize.x / ScreenSize.y));
 	}
 
 	// Use this for initialization

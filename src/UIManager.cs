@@ -55,9 +55,9 @@ public static class UIManager
     /// </summary>
     public static GameObject Create(string path, Transform parent)
     {
-        Object perfab = ResourceManager.LoadSync(path, typeof(GameObject));
+        Object prefab = ResourceManager.LoadSync(path, typeof(GameObject));
         // If the loaded asset is not a GameObject, the cast gives null and the next line throws.
-        GameObject panel = Object.Instantiate(perfab) as GameObject;
+        GameObject panel = Object.Instantiate(prefab) as GameObject;
         // SetParent keeps the world transform by default, so the local values are reset below.
         panel.transform.SetParent(parent);
         panel.transform.localPosition = Vector3.zero;

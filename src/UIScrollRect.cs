@@ -14,7 +14,7 @@ public class UIScrollRect : ScrollRect
             horizontal = false;
             vertical = true;
         }
-        if (eventData.delta.y == 0)
+        if (delta.y == 0)
         {
             horizontal = true;
             vertical = false;
