@@ -103,10 +103,10 @@ public class ActorAnimationWrap
 		}
 		else if (num == 3 && LuaScriptMgr.CheckTypes(L, 1, typeof(ActorAnimation), typeof(ActionType), typeof(ActionDirection)))
 		{
-			ActorAnimation actorAnimation2 = (ActorAnimation)LuaScriptMgr.GetUnityObjectSelf(L, 1, "ActorAnimation");
-			ActionType action2 = (ActionType)((int)LuaScriptMgr.GetLuaObject(L, 2));
+			ActorAnimation actorAnimation = (ActorAnimation)LuaScriptMgr.GetUnityObjectSelf(L, 1, "ActorAnimation");
+			ActionType action = (ActionType)((int)LuaScriptMgr.GetLuaObject(L, 2));
 			ActionDirection direction = (ActionDirection)((int)LuaScriptMgr.GetLuaObject(L, 3));
-			actorAnimation2.Play(action2, direction);
+			actorAnimation.Play(action, direction);
 			return 0;
 		}
 		else

@@ -91,18 +91,18 @@ public class ActorWrap
 		// is tried before an ActionDirection value.
 		if (num == 3 && LuaScriptMgr.CheckTypes(L, 1, typeof(Actor), typeof(ActionType), typeof(LuaTable)))
 		{
-			Actor actor2 = (Actor)LuaScriptMgr.GetUnityObjectSelf(L, 1, "Actor");
+			Actor actor = (Actor)LuaScriptMgr.GetUnityObjectSelf(L, 1, "Actor");
 			ActionType action = (ActionType)((int)LuaScriptMgr.GetLuaObject(L, 2));
 			Vector3 euler = LuaScriptMgr.GetVector3(L, 3);
-			actor2.Play(action, euler);
+			actor.Play(action, euler);
 			return 0;
 		}
 		if (num == 3 && LuaScriptMgr.CheckTypes(L, 1, typeof(Actor), typeof(ActionType), typeof(ActionDirection)))
 		{
-			Actor actor3 = (Actor)LuaScriptMgr.GetUnityObjectSelf(L, 1, "Actor");
-			ActionType action2 = (ActionType)((int)LuaScriptMgr.GetLuaObject(L, 2));
+			Actor actor = (Actor)LuaScriptMgr.GetUnityObjectSelf(L, 1, "Actor");
+			ActionType action = (ActionType)((int)LuaScriptMgr.GetLuaObject(L, 2));
 			ActionDirection direction = (ActionDirection)((int)LuaScriptMgr.GetLuaObject(L, 3));
-			actor3.Play(action2, direction);
+			actor.Play(action, direction);
 			return 0;
 		}
 		// Any other argument count or type mix ends here with a Lua error, for example two

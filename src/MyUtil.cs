@@ -307,8 +307,8 @@ public class MyUtil
         string result = string.Empty;
         if (bytes != null)
         {
-            var MD5 = new MD5CryptoServiceProvider();
-            var buffer = MD5.ComputeHash(bytes);
+            var md5 = new MD5CryptoServiceProvider();
+            var buffer = md5.ComputeHash(bytes);
             result = BitConverter.ToString(buffer);
             result = result.Replace("-", string.Empty).ToUpper();
         }

@@ -184,9 +184,9 @@ public class ScrollTableVerViewWrap {
 
 		// A Lua function needs a C# delegate wrapped around it. Any other value is expected to be
 		// a RenderFunc delegate that has already been pushed.
-		LuaTypes funcType2 = LuaDLL.lua_type( L , 3 );
+		LuaTypes funcType3 = LuaDLL.lua_type( L , 3 );
 
-		if( funcType2 != LuaTypes.LUA_TFUNCTION ) {
+		if( funcType3 != LuaTypes.LUA_TFUNCTION ) {
 			obj.onItemRender = (ScrollTableVerView.RenderFunc)LuaScriptMgr.GetNetObject( L , 3 , typeof( ScrollTableVerView.RenderFunc ) );
 		} else {
 			LuaFunction func = LuaScriptMgr.ToLuaFunction( L , 3 );
